@@ -1,0 +1,10 @@
+using UnityEngine;
+[CreateAssetMenuAttribute(fileName = "SeparationUpgrade", menuName = "Upgrades/Separation Buff")]
+public class SeparationUpgrade : UpgradeEffect
+{
+    public override void Apply(HeroStats stats)
+    {
+        stats.currentSeparation = true;
+        stats.currentBonusDifficulty += 1;
+    }
+}
