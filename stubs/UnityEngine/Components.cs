@@ -127,7 +127,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, R
+        Escape, R
     }
 
     public static class Input
