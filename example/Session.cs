@@ -21,10 +21,10 @@ public class Session
 
     private readonly GameObject enemy, fastEnemy, fatEnemy, miniSword, connection;
 
-    public Session(string prefsFile = null, int seed = 1)
+    public Session(string prefsFile = null)
     {
         Host.Reset(prefsFile);
-        UnityEngine.Random.InitState(seed);
+        UnityEngine.Random.InitState(1);
         Status = Host.Load(new GameStatus(), "GameStatus");
         Stats = Host.Load(new HeroStats(), "HeroStats");
         Item(new DamageUpgrade(), "Damage", "Sharp blade", "+5 damage", 3, 3);
@@ -180,7 +180,6 @@ public class Session
         Button("CloseShop", shop.transform, shopManager.CloseShop);
         Set(shopManager, "_wallet", wallet, "_playerUpgradeHandler", upgrades, "_shopUI", shop, "_uiController", controller);
         Set(controller, "_playerHandler", upgrades, "_shopManager", shopManager, "_panel", shop, "wallet", wallet, "_spawnedSlots", slots);
-        Set(timer, "_upgradeSystem", controller);
 
         GameObject endScreen = Make("EndScreen", canvas.transform);
         GameObject winScreen = Make("WinScreen", canvas.transform);
