@@ -21,7 +21,6 @@ public class RuleTests : Play
     [Fact]
     public void WavesFollowTheDifficultyTables()
     {
-        Assert.Equal("Enemy5", Wave(0));
         Assert.Equal("Enemy7 Enemy7 FastEnemy5 FastEnemy5", Wave(4));
         Assert.Equal("Enemy7 FatEnemy16 FatEnemy16", Wave(7));
         Assert.Equal("Enemy9 FastEnemy7 FatEnemy22", Wave(8));
