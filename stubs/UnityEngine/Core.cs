@@ -85,7 +85,6 @@ namespace UnityEngine
         {
             if (t > 0f) Host.After(t, null, () => Destroy(obj));
             else if (obj is GameObject go) Host.doomed.Add(go);
-            else if (!ReferenceEquals(obj, null)) obj.destroyed = true;
         }
 
         public static T FindAnyObjectByType<T>() where T : Object
