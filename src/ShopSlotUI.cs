@@ -26,9 +26,12 @@ public class ShopSlotUI : MonoBehaviour
     }
     private void OnEnable()
     {
-        // Added on every enable with no matching removal, so re-enabling the slot stacks
-        // listeners.
+        // Added on every enable and removed on disable, so re-enabling the slot adds it once.
         _button.onClick.AddListener(OnBuyButtonClick);
+    }
+    private void OnDisable()
+    {
+        _button.onClick.RemoveListener(OnBuyButtonClick);
     }
     public void SetUp(ShopItemSO item, ShopManager manager, PlayerWallet wallet)
     {

@@ -20,6 +20,7 @@ public class UIButtonAnimation : MonoBehaviour, IPointerEnterHandler, IPointerEx
     [SerializeField] bool ignoreHoverIfChildHovered = false;
 
     Vector3 targetScale;
+    bool isHovered;
 
     void Awake()
     {
@@ -53,6 +54,7 @@ public class UIButtonAnimation : MonoBehaviour, IPointerEnterHandler, IPointerEx
     public void OnPointerEnter(PointerEventData eventData)
     {
         if (IsHoverBlockedByChild(eventData)) return;
+        isHovered = true;
         targetScale = Vector3.one * hoverScale;
     }
 
@@ -67,6 +69,7 @@ public class UIButtonAnimation : MonoBehaviour, IPointerEnterHandler, IPointerEx
                 return;
             }
         }
+        isHovered = false;
         targetScale = Vector3.one * normalScale;
     }
 
@@ -80,8 +83,7 @@ public class UIButtonAnimation : MonoBehaviour, IPointerEnterHandler, IPointerEx
     public void OnPointerUp(PointerEventData eventData)
     {
         if (IsHoverBlockedByChild(eventData)) return;
-        // Returns to hover size, not normal, since the pointer is usually still over the button on
-        // release.
-        targetScale = Vector3.one * hoverScale;
+        // Returns to hover size while the pointer is still over the button, else to normal.
+        targetScale = Vector3.one * (isHovered ? hoverScale : normalScale);
     }
 }

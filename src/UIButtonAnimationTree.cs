@@ -24,6 +24,7 @@ public class UIButtonAnimationTree : MonoBehaviour,
     [SerializeField] private bool ignoreHoverIfChildHovered = false;
 
     private Vector3 targetScale;
+    private bool isHovered;
 
     private void Awake()
     {
@@ -63,6 +64,7 @@ public class UIButtonAnimationTree : MonoBehaviour,
         if (IsHoverBlockedByChild(eventData))
             return;
 
+        isHovered = true;
         targetScale = Vector3.one * hoverScale;
     }
 
@@ -76,6 +78,7 @@ public class UIButtonAnimationTree : MonoBehaviour,
             { return; }
         }
 
+        isHovered = false;
         targetScale = Vector3.one * normalScale;
     }
 
@@ -92,7 +95,7 @@ public class UIButtonAnimationTree : MonoBehaviour,
         if (IsHoverBlockedByChild(eventData))
             return;
 
-        // Release returns to hover scale, since the pointer is presumably still over the button.
-        targetScale = Vector3.one * hoverScale;
+        // Release returns to hover scale while the pointer is still over the button, else to normal.
+        targetScale = Vector3.one * (isHovered ? hoverScale : normalScale);
     }
 }

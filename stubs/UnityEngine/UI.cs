@@ -25,6 +25,11 @@ namespace UnityEngine.Events
             persistent.Add(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            listeners.Remove(call);
+        }
+
         public void RemoveAllListeners()
         {
             listeners.Clear();
