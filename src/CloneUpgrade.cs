@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[CreateAssetMenuAttribute(fileName = "CloneUpgrade", menuName = "Upgrades/Clone Buff")]
+[CreateAssetMenu(fileName = "CloneUpgrade", menuName = "Upgrades/Clone Buff")]
 public class CloneUpgrade : UpgradeEffect
 {
     public override void Apply(HeroStats stats)

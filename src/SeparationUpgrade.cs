@@ -1,5 +1,5 @@
 using UnityEngine;
-[CreateAssetMenuAttribute(fileName = "SeparationUpgrade", menuName = "Upgrades/Separation Buff")]
+[CreateAssetMenu(fileName = "SeparationUpgrade", menuName = "Upgrades/Separation Buff")]
 public class SeparationUpgrade : UpgradeEffect
 {
     public override void Apply(HeroStats stats)
