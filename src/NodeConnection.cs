@@ -64,7 +64,6 @@ public class NodeConnection : MonoBehaviour
     private void UpdateColor()
     {
         SkillNode skillFrom = from.GetComponent<SkillNode>();
-        SkillNode skillTo = to.GetComponent<SkillNode>();
 
         // Only the parent side decides the colour: the line is lit once the parent has at least
         // one level, otherwise fully transparent.

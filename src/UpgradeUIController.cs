@@ -55,9 +55,7 @@ public class UpgradeUIController : MonoBehaviour
 
                 if(btn != null)
                 {
-                    // A per-iteration copy so each listener keeps its own item.
-                    ShopItemSO itemToBuy = currentItem;
-                    btn.onClick.AddListener(() => OnSlotClicked(itemToBuy));
+                    btn.onClick.AddListener(() => OnSlotClicked(currentItem));
                 }
             }
             else if(availableItems.Count == 0)
