@@ -50,7 +50,7 @@ public class OwnerHealth : MonoBehaviour
         if(activeClone) swordClone.SetActive(true);
         cooldown = _stats.currentShieldRecovery;
         // Set in the past by one cooldown, so the first missing shield can return immediately.
-        activationTime = 0f - cooldown;
+        activationTime = -cooldown;
         // Resets time after a reload from a paused end screen.
         Time.timeScale = 1f;
         endGameOver = false;
